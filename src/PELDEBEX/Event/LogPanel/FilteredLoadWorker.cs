@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PELDEBEX.Client.Config;
+using PELDEBEX.Client.Framework.Generic;
+using PELDEBEX.Entity.Config;
+using PELDEBEX.Entity.RO;
+using PELDEBEX.Library.BasePanels;
+using PELDEBEX.ServerCluster.Common;
+using PELDEBEX.ServerCluster.Event.EventLog;
+using System.Runtime.CompilerServices;
+using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.Client.Global;
+
+
+namespace PELDEBEX.Event.LogPanel
+{
+    public class FilteredLoadWorker : LoadWorker<EventLog>
+    {
+        #region RETRIEVE FROM DB
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected virtual IEnumerable<EventLog> GetItems(EventLogFilter filter)
+        {
+            return ServerProvider.Server.EventLogDB.ReadAllFiltered(filter.Users, filter.Types, Global.LoginUserId);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected override IList<NewEventArgs<EventLog>> LoadDB(DateTime fromTimestamp)
+        {
+            var filter = EventLogFilter.InstanceOf();
+            filter.LoadConfig();
+            // Only entries strictly newer than fromTimestamp are kept, so an entry stamped exactly
+            // at that time is not returned.
+            var items = GetItems(filter).Where(i => i.Timestamp > fromTimestamp);
+            var ls = new List<NewEventArgs<EventLog>>();
+            foreach (var task in items)
+            {
+                if (DoesPassFilter(filter.Timestamp, task))
+                {
+                    ls.Add(GetArgs(task));
+                }
+            }
+            return ls;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected virtual bool DoesPassFilter(string timeStampInput, EventLog task)
+        {
+            // Any period string not listed here lets every entry through.
+            if (timeStampInput == "Last 3 Hours")
+            {
+                // Entries dated exactly three hours back still pass.
+                if (task.Timestamp < DateTime.UtcNow.AddHours(-3))
+                { return false; }
+            }
+            if (timeStampInput == "Today")
+            {
+                // Comparing day of year alone would match the same date in another year, so the
+                // year is checked too.
+                if (task.Timestamp.DayOfYear != DateTime.UtcNow.DayOfYear || task.Timestamp.Year != DateTime.UtcNow.Year)
+                { return false; }
+            }
+            if (timeStampInput == "This Week")
+            {
+                if (!IsSameWeek(task.Timestamp))
+                { return false; }
+            }
+            if (timeStampInput == "This Month")
+            {
+                if (task.Timestamp.Month != DateTime.UtcNow.Month || task.Timestamp.Year != DateTime.UtcNow.Year)
+                { return false; }
+            }
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private int GetWeekValues(DateTime date)
+        {
+            // Sunday-based week key: day of year minus weekday (Sunday is 0). Example: Wednesday,
+            // day 10 gives 10 - 3 = 7, the same as Sunday, day 7.
+            return date.DayOfYear - (int)date.DayOfWeek;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool IsSameWeek(DateTime taskStamp)
+        {
+            var now = DateTime.UtcNow;
+            var taskWeekValues = GetWeekValues(taskStamp);
+            var nowWeekValues = GetWeekValues(now);
+            if (taskWeekValues == nowWeekValues && taskStamp.Year == now.Year)
+                return true;
+            else if (taskWeekValues >= 358 && now.DayOfYear <= 7 && taskStamp.Year == now.Year - 1)
+            { return true; }
+            else return false;
+        }
+        #endregion
+
+    }
+}
