@@ -98,7 +98,7 @@ namespace DevExpress.XtraBars
             var checkedEdit = edit.Edit as RepositoryItemCheckedComboBoxEdit;
             if (checkedEdit != null)
             {
-                var view = new ToolStripDropDownButton();
+                var view = new ToolStripDropDownButton { AutoSize = false, Width = 180, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
                 checkedEdit.Items.AttachTo(view.DropDown, () => edit.EditValue = checkedEdit.Items.GetCheckedText());
                 Show(item, view, () => view.Text = Convert.ToString(edit.EditValue));
             }

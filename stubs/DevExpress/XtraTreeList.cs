@@ -34,6 +34,13 @@ namespace DevExpress.XtraTreeList.Columns
             set { m_column.Width = value; }
         }
 
+        /// <summary>The format of the cells' values, such as "d" for a short date.</summary>
+        public string Format
+        {
+            get { return m_column.DefaultCellStyle.Format; }
+            set { m_column.DefaultCellStyle.Format = value; }
+        }
+
         public bool Visible
         {
             get { return m_column.Visible; }
@@ -78,6 +85,7 @@ namespace DevExpress.XtraTreeList
             Controls.Add(m_grid);
             // Binding selects the first row; a list starts with none selected.
             m_grid.DataBindingComplete += delegate { m_grid.ClearSelection(); };
+            m_grid.VisibleChanged += delegate { m_grid.ClearSelection(); };
             m_grid.SelectionChanged += delegate { OnSelectionChanged(EventArgs.Empty); };
         }
 

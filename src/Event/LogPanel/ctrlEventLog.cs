@@ -18,7 +18,6 @@ using PELDEBEX.Library.FormLibrary;
 using PELDEBEX.Client.Language;
 using PELDEBEX.Client.Framework.Attributes;
 using PELDEBEX.Client.Framework.Business;
-using PELDEBEX.Client.Framework.Exceptions;
 
 using PELDEBEX.ServerCluster.Event.EventLog;
 using PELDEBEX.ServerCluster.Common;
@@ -26,7 +25,6 @@ using PELDEBEX.ServerCluster.Client;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTreeList.Columns;
-using DevExpress.XtraTreeList.Menu;
 
 using Event.LogPanel.Components;
 using PELDEBEX.Client.Global;
@@ -214,6 +212,9 @@ namespace Event.LogPanel
                                                      }
                                                  };
             #endregion
+
+            FilterButton = AddCommandButton("EventLog.Button.Filter", "EventLog.Button.Filter.Hint", -1,
+                                             true, true, OnFilter, null);
 
             // The Delete button is enabled only while at least one entry is selected, as decided
             // by CanExecuteIfSelected.

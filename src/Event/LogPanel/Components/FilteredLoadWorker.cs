@@ -17,7 +17,7 @@ using PELDEBEX.ServerCluster.Common;
 
 namespace Event.LogPanel.Components
 {
-    public class FilteredLoadWorker : Library.BasePanels.LoadWorker<EventLog>
+    public class FilteredLoadWorker : LoadWorker<EventLog>
     {
         public FilteredLoadWorker(ITreeListHost<NewEventArgs<EventLog>> host) : base(host, ServerProvider.Server.EventLogDB, ItemType.EventLog)
         {

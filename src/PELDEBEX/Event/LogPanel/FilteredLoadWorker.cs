@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using PELDEBEX.Client.Config;
 using PELDEBEX.Client.Framework.Generic;
-using PELDEBEX.Entity.Config;
-using PELDEBEX.Entity.RO;
 using PELDEBEX.Library.BasePanels;
+using PELDEBEX.Library.BaseTreeList;
 using PELDEBEX.ServerCluster.Common;
 using PELDEBEX.ServerCluster.Event.EventLog;
 using System.Runtime.CompilerServices;
@@ -17,6 +16,10 @@ namespace PELDEBEX.Event.LogPanel
 {
     public class FilteredLoadWorker : LoadWorker<EventLog>
     {
+        public FilteredLoadWorker(ITreeListHost<NewEventArgs<EventLog>> host) : base(host, ServerProvider.Server.EventLogDB, ItemType.EventLog)
+        {
+        }
+
         #region RETRIEVE FROM DB
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -47,26 +50,26 @@ namespace PELDEBEX.Event.LogPanel
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual bool DoesPassFilter(string timeStampInput, EventLog task)
         {
-            // Any period string not listed here lets every entry through.
-            if (timeStampInput == "Last 3 Hours")
+            // Any period id not listed here lets every entry through.
+            if (timeStampInput == "6")
             {
                 // Entries dated exactly three hours back still pass.
                 if (task.Timestamp < DateTime.UtcNow.AddHours(-3))
                 { return false; }
             }
-            if (timeStampInput == "Today")
+            if (timeStampInput == "7")
             {
                 // Comparing day of year alone would match the same date in another year, so the
                 // year is checked too.
                 if (task.Timestamp.DayOfYear != DateTime.UtcNow.DayOfYear || task.Timestamp.Year != DateTime.UtcNow.Year)
                 { return false; }
             }
-            if (timeStampInput == "This Week")
+            if (timeStampInput == "8")
             {
                 if (!IsSameWeek(task.Timestamp))
                 { return false; }
             }
-            if (timeStampInput == "This Month")
+            if (timeStampInput == "9")
             {
                 if (task.Timestamp.Month != DateTime.UtcNow.Month || task.Timestamp.Year != DateTime.UtcNow.Year)
                 { return false; }

@@ -18,7 +18,7 @@ using PELDEBEX.Library.BasePanels;
 using PELDEBEX.Library.FormLibrary;
 using PELDEBEX.ServerCluster.Client;
 using PELDEBEX.ServerCluster.Event.EventLog;
-using PELDEBEX.ServerCluster.Entity;
+using PELDEBEX.ServerCluster.Common;
 
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors.Controls;
@@ -31,9 +31,18 @@ namespace PELDEBEX.Event.LogPanel
     [Module("EventLog.Module.LogPanel")]
     public class ctrlEventLog : BaseLogPanel<EventLog>
     {
-        protected override ServerCluster.Common.ItemType ItemType { get { return ServerCluster.Common.ItemType.EVENTLOG; } }
+        protected override ServerCluster.Common.ItemType ItemType { get { return ServerCluster.Common.ItemType.EventLog; } }
         protected override string ItemName { get { return LanguageService.GetString(LanguageKey.ELog_ItemName); } }
         protected override string ItemNamePlural { get { return LanguageService.GetString(LanguageKey.ELog_ItemName_Plural); } }
+
+        public ctrlEventLog()
+            : base(ServerProvider.Server.EventLogDB, ControlIconList.Event, "EventLog.Module.Viewer", "EventLog.Module.Preview")
+        {
+            InitializeComponent();
+            CreateCommands();
+            RegisterControlEventHandler();
+            m_lvwList.LoadData(this);
+        }
         
         private void CreateCommands()
         {
@@ -41,14 +50,14 @@ namespace PELDEBEX.Event.LogPanel
             // preselect their entries from them.
             EventLogFilter.InstanceOf().LoadConfig();
 
-            UserFilter = AddCommandCheckedComboBox(LanguageKey.Cmenu_Event_User, LanguageKey.CmenuHint_Event_User, -1, true, true);
+            UserFilter = AddCommandCheckedListBox(LanguageKey.Cmenu_Event_User, LanguageKey.CmenuHint_Event_User, -1, true, true);
             CheckedListBoxItemCollection listUser = ((RepositoryItemCheckedComboBoxEdit)UserFilter.Edit).Items;
             IList<UserItem> userList = PELDEBEX.Client.Access.Cache.Shared.UserDB.ReadAll();
             FillUserFilter(listUser, userList);
 
-            TypeFilter = AddCommandCheckedComboBox(LanguageKey.Cmenu_Event_Type, LanguageKey.CmenuHint_Event_Type, -1, true, true);
+            TypeFilter = AddCommandCheckedListBox(LanguageKey.Cmenu_Event_Type, LanguageKey.CmenuHint_Event_Type, -1, true, true);
 
-            DateFilter = AddCommandComboBox(LanguageKey.Cmenu_Event_Timespan, LanguageKey.CmenuHint_Event_Timespan, -1, true, true);
+            DateFilter = AddCommandListBox(LanguageKey.Cmenu_Event_Timespan, LanguageKey.CmenuHint_Event_Timespan, -1, true, true);
             ((RepositoryItemComboBox)DateFilter.Edit).TextEditStyle = TextEditStyles.Standard;
             ((RepositoryItemComboBox)DateFilter.Edit).ReadOnly = true;
 
@@ -103,7 +112,7 @@ namespace PELDEBEX.Event.LogPanel
             DateFilter.EditValueChanged += new EventHandler(m_cbeDate_EditValueChanged);
             // LanguageService is a shared source, so this subscription must be removed in Dispose
             // or the panel stays referenced after it closes.
-            LanguageService.LanguageChanged += LanguageChanged;
+            LanguageService.OnLanguageChanged += LanguageChanged;
         }
 
         public override void RegisterHandlers()
@@ -112,7 +121,7 @@ namespace PELDEBEX.Event.LogPanel
 
             // A new log entry from the server reloads the whole list rather than inserting one
             // row, so the active filters are applied to it.
-            ModuleInfoCollection.DefaultModule.AddSupportedEvent<EventLog, EventLogMessageType>(EventLogMessageType.NEW, eventNewEventLog, false);
+            ModuleInfoCollection.DefaultModule.AddSupportedEvent<EventLog, EventLogMessageType>(EventLogMessageType.Recorded, eventNewEventLog);
         }
 
         //Event handler - Start
@@ -267,17 +276,17 @@ namespace PELDEBEX.Event.LogPanel
             string sType = string.Empty;
             switch (logType)
             {
-                case EventLogType.CATEGORY:
-                    sType = EntityName.Category;
+                case EventLogType.Category:
+                    sType = EntityName.BusinessEntityCategoryNameSingle;
                     break;
-                case EventLogType.COMPANY:
-                    sType = EntityName.Company;
+                case EventLogType.Company:
+                    sType = EntityName.BusinessEntityCompanyNameSingle;
                     break;
-                case EventLogType.CONTACT:
-                    sType = EntityName.Contact;
+                case EventLogType.Contact:
+                    sType = EntityName.BusinessEntityContactNameSingle;
                     break;
-                case EventLogType.PROJECT:
-                    sType = EntityName.Project;
+                case EventLogType.Project:
+                    sType = EntityName.BusinessEntityProjectNameSingle;
                     break;
                 default:
                     // Types without an entity name are looked up by a language key built from the
@@ -302,7 +311,7 @@ namespace PELDEBEX.Event.LogPanel
                 // A parameter is first looked up as a translatable word. A change-type parameter
                 // is replaced by its entity name instead, and an unknown parameter is inserted as
                 // it stands.
-                string tmp = LanguageService.GetString("EVNT_Param" + paramsData[i]);
+                string tmp = LanguageService.GetString("Event.Param." + paramsData[i]);
                 if (paramsData[i].StartsWith(EventLog.CHANGE_TYPE_TEXT))
                 {
                     string type = GetModuleNameOfType(paramsData[i]);
@@ -330,14 +339,14 @@ namespace PELDEBEX.Event.LogPanel
         {
             // Returns an empty string for any other value, which tells GetTextMessage to keep its
             // previous text.
-            if (changeType == EventLog.CHANGE_TYPE_TEXT + EntityType.CONTACT.ToString())
-                return EntityName.Contact.ToLower();
-            else if (changeType == EventLog.CHANGE_TYPE_TEXT + EntityType.COMPANY.ToString())
-                return EntityName.Company.ToLower();
-            else if (changeType == EventLog.CHANGE_TYPE_TEXT + EntityType.PROJECT.ToString())
-                return EntityName.Project.ToLower();
-            else if (changeType == EventLog.CHANGE_TYPE_TEXT + EntityType.CATEGORY.ToString())
-                return EntityName.Category.ToLower();
+            if (changeType == EventLog.CHANGE_TYPE_TEXT + EntityType.Contact.ToString())
+                return EntityName.BusinessEntityContactNameSingle.ToLower();
+            else if (changeType == EventLog.CHANGE_TYPE_TEXT + EntityType.Company.ToString())
+                return EntityName.BusinessEntityCompanyNameSingle.ToLower();
+            else if (changeType == EventLog.CHANGE_TYPE_TEXT + EntityType.Project.ToString())
+                return EntityName.BusinessEntityProjectNameSingle.ToLower();
+            else if (changeType == EventLog.CHANGE_TYPE_TEXT + EntityType.Category.ToString())
+                return EntityName.BusinessEntityCategoryNameSingle.ToLower();
             else
                 return string.Empty;
         }//Get entity name depending on change type. End.
@@ -442,14 +451,14 @@ namespace PELDEBEX.Event.LogPanel
             itemCol.Clear();
 
             //Fill with all logtypes. Start.
-            itemCol.Add(EventLogType.CONTACT, PELDEBEX.Client.Config.EntityName.Contact, CheckState.Unchecked, true);
-            itemCol.Add(EventLogType.COMPANY, PELDEBEX.Client.Config.EntityName.Company, CheckState.Unchecked, true);
-            itemCol.Add(EventLogType.PROJECT, PELDEBEX.Client.Config.EntityName.Project, CheckState.Unchecked, true);
-            itemCol.Add(EventLogType.CATEGORY, PELDEBEX.Client.Config.EntityName.Category, CheckState.Unchecked, true);
-            itemCol.Add(EventLogType.USER, LanguageService.GetString(LanguageKey.User), CheckState.Unchecked, true);
-            itemCol.Add(EventLogType.ROLE, LanguageService.GetString(LanguageKey.Role), CheckState.Unchecked, true);
-            itemCol.Add(EventLogType.GROUP, LanguageService.GetString(LanguageKey.Group), CheckState.Unchecked, true);
-            itemCol.Add(EventLogType.RIGHT, LanguageService.GetString(LanguageKey.Right), CheckState.Unchecked, true);
+            itemCol.Add(EventLogType.Contact, PELDEBEX.Client.Config.EntityName.BusinessEntityContactNameSingle, CheckState.Unchecked, true);
+            itemCol.Add(EventLogType.Company, PELDEBEX.Client.Config.EntityName.BusinessEntityCompanyNameSingle, CheckState.Unchecked, true);
+            itemCol.Add(EventLogType.Project, PELDEBEX.Client.Config.EntityName.BusinessEntityProjectNameSingle, CheckState.Unchecked, true);
+            itemCol.Add(EventLogType.Category, PELDEBEX.Client.Config.EntityName.BusinessEntityCategoryNameSingle, CheckState.Unchecked, true);
+            itemCol.Add(EventLogType.User, LanguageService.GetString(LanguageKey.User), CheckState.Unchecked, true);
+            itemCol.Add(EventLogType.Role, LanguageService.GetString(LanguageKey.Role), CheckState.Unchecked, true);
+            itemCol.Add(EventLogType.Group, LanguageService.GetString(LanguageKey.Group), CheckState.Unchecked, true);
+            itemCol.Add(EventLogType.Right, LanguageService.GetString(LanguageKey.Right), CheckState.Unchecked, true);
             //Fill with all logtypes. End.
 
             //Preselect saved types.
@@ -483,7 +492,7 @@ namespace PELDEBEX.Event.LogPanel
             {
                 // Detaches from the shared language event so no caption update reaches a disposed
                 // control.
-                LanguageService.LanguageChanged -= LanguageChanged;
+                LanguageService.OnLanguageChanged -= LanguageChanged;
 
                 if (components != null)
                     components.Dispose();
@@ -508,7 +517,7 @@ namespace PELDEBEX.Event.LogPanel
 
         #region control variables
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private DevExpress.XtraBars.BarButtonItem m_cmdButton;
+        private DevExpress.XtraBars.BarButtonItem m_cmdDelete;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private DevExpress.XtraBars.BarEditItem m_cmbUserFilter;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -518,7 +527,6 @@ namespace PELDEBEX.Event.LogPanel
         private FilteredLoadWorker m_loadWorker;
         private System.ComponentModel.IContainer components;
 
-        private BarButtonItem CommandButton { get { return m_cmdButton; } set { m_cmdButton = value; } }
         private BarEditItem UserFilter { get { return m_cmbUserFilter; } set { m_cmbUserFilter = value; } }
         private BarEditItem TypeFilter { get { return m_cmbTypeFilter; } set { m_cmbTypeFilter = value; } }
         private BarEditItem DateFilter { get { return m_cmbDateFilter; } set { m_cmbDateFilter = value; } }
