@@ -120,8 +120,9 @@ namespace DevExpress.XtraTreeList
         {
             get
             {
-                return m_grid.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index)
-                    .Select(r => ((DataRowView)r.DataBoundItem).Row).ToList();
+                // A row being taken out has no data row any more.
+                return m_grid.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => r.DataBoundItem as DataRowView)
+                    .Where(v => v != null && v.Row.RowState != DataRowState.Deleted && v.Row.RowState != DataRowState.Detached).Select(v => v.Row).ToList();
             }
         }
 

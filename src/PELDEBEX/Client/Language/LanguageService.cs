@@ -20,7 +20,7 @@ namespace PELDEBEX.Client.Language
         /// <summary>Loads the strings of <paramref name="language"/>, such as "en" or "de", and announces the change.</summary>
         public static void SetLanguage(string language)
         {
-            var file = Path.Combine(Path.GetDirectoryName(typeof(LanguageService).Assembly.Location), "Languages", language + ".txt");
+            var file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Languages", language + ".txt");
             s_strings = File.ReadAllLines(file).Select(l => l.Split(new[] { '=' }, 2)).Where(p => p.Length == 2)
                 .ToDictionary(p => p[0].Trim(), p => p[1].Trim());
             if (OnLanguageChanged != null)

@@ -31,7 +31,7 @@ namespace PELDEBEX.Library.FormLibrary
                     CancelButton = button;
             }
             AcceptButton = (IButtonControl)row.Controls[defaultButton == MessageBoxDefaultButton.Button3 ? 2 : defaultButton == MessageBoxDefaultButton.Button2 ? 1 : 0];
-            ActiveControl = (Control)AcceptButton;
+            Shown += delegate { ((Control)AcceptButton).Select(); };
             Controls.Add(layout);
         }
 
