@@ -14,8 +14,8 @@ namespace Tests
         {
             return NewData("Delete",
                 Entry(Anna, "Contact", DateTime.UtcNow.AddDays(-40), "EventLog.Message.Created", "Entity.Contact;;Anna's"),
-                Entry(Ben, "Task", DateTime.UtcNow.AddMinutes(-5), "EventLog.Message.Document", "Ben's"),
-                Entry(Clara, "Company", DateTime.UtcNow.AddMinutes(-10), "EventLog.Message.Created", "Entity.Company;;Clara's"));
+                Entry(Ben, "Task", DateTime.UtcNow.AddSeconds(-5), "EventLog.Message.Document", "Ben's"),
+                Entry(Clara, "Company", DateTime.UtcNow.AddSeconds(-10), "EventLog.Message.Created", "Entity.Company;;Clara's"));
         }
 
         [Fact]

@@ -13,7 +13,7 @@ namespace PELDEBEX.Client
     {
         public frmMain()
         {
-            Text = "PELDEBEX";
+            Text = LanguageService.GetString("EventLog.Module.LogPanel");
             Size = new System.Drawing.Size(1000, 700);
             var panels = ModuleInfoCollection.Panels.ToList();
             var layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = panels.Count };
