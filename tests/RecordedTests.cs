@@ -15,6 +15,7 @@ namespace Tests
             Run(() =>
             {
                 var data = NewData("", Entry(Anna, "Task", DateTime.UtcNow.AddHours(-1), "EventLog.Message.Document", "old"));
+                EventLogFilter.InstanceOf().LoadConfig();
                 EventLogFilter.InstanceOf().Users = new[] { Anna };
                 EventLogFilter.InstanceOf().SaveConfig();
                 using (var app = new App(data))
