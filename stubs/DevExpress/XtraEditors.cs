@@ -15,10 +15,10 @@ namespace DevExpress.XtraEditors.Controls
 
     public enum TextEditStyles { Standard, DisableTextEditor }
 
+    /// <summary>An editor's button; the stand-in's editors always show their drop-down button.</summary>
     public class EditorButton
     {
-        public EditorButton(ButtonPredefines kind) { Kind = kind; }
-        public ButtonPredefines Kind { get; private set; }
+        public EditorButton(ButtonPredefines kind) { }
     }
 
     public class CheckedListBoxItem

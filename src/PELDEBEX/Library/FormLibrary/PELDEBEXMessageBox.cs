@@ -55,7 +55,6 @@ namespace PELDEBEX.Library.FormLibrary
         {
             switch (buttons)
             {
-                case MessageBoxButtons.OKCancel: return new[] { DialogResult.OK, DialogResult.Cancel };
                 case MessageBoxButtons.YesNo: return new[] { DialogResult.Yes, DialogResult.No };
                 case MessageBoxButtons.YesNoCancel: return new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
                 default: return new[] { DialogResult.OK };
