@@ -15,7 +15,8 @@ namespace Tests
         {
             Run(() =>
             {
-                using (var app = new App(NewData("", Entry(Anna, "Task", DateTime.UtcNow, "EventLog.Message.Document", "x"))))
+                using (var app = new App(NewData("", Entry(Anna, "Contact", DateTime.UtcNow, "EventLog.Message.Document", "x"),
+                    Entry(Anna, "Contact", DateTime.UtcNow.AddDays(-40), "EventLog.Message.Document", "y"))))
                 {
                     Tool<ToolStripComboBox>(app.B, "Period").SelectedIndex = 2;
                     Answer<frmFilter>(dialog =>
@@ -30,6 +31,8 @@ namespace Tests
                     var period = Tool<ToolStripComboBox>(app.B, "Zeitraum");
                     Assert.Equal(new[] { "Alle", "Letzte 3 Stunden", "Heute", "Diese Woche", "Dieser Monat" }, period.Items.Cast<object>().Select(i => i.ToString()));
                     Assert.Equal("Heute", period.SelectedItem.ToString());
+                    period.SelectedIndex = 3;
+                    Assert.Single(Messages(app.B));
                     Assert.Contains("Meldung", Find<DataGridView>(app.A).Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
                     Assert.Contains("Meldung", Find<DataGridView>(app.B).Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
                 }

@@ -88,8 +88,7 @@ namespace Event.LogPanel.Components
 
             if ((inputStartOfWeek == nowStartOfWeek) && (input.Year == nowInUTC.Year))
                 return true;
-            else if (inputStartOfWeek >= 358
-                && nowInUTC.DayOfYear <= 7
+            else if (inputStartOfWeek - new DateTime(input.Year, 12, 31).DayOfYear == nowStartOfWeek
                 && input.Year == (nowInUTC.Year - 1)
                 )
                 return true;

@@ -93,7 +93,7 @@ namespace PELDEBEX.Event.LogPanel
             var nowWeekValues = GetWeekValues(now);
             if (taskWeekValues == nowWeekValues && taskStamp.Year == now.Year)
                 return true;
-            else if (taskWeekValues >= 358 && now.DayOfYear <= 7 && taskStamp.Year == now.Year - 1)
+            else if (taskWeekValues - new DateTime(taskStamp.Year, 12, 31).DayOfYear == nowWeekValues && taskStamp.Year == now.Year - 1)
             { return true; }
             else return false;
         }
