@@ -7,7 +7,6 @@ using PELDEBEX.Library.BasePanels;
 using PELDEBEX.Library.BaseTreeList;
 using PELDEBEX.ServerCluster.Common;
 using PELDEBEX.ServerCluster.Event.EventLog;
-using System.Runtime.CompilerServices;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Global;
 
@@ -22,13 +21,11 @@ namespace PELDEBEX.Event.LogPanel
 
         #region RETRIEVE FROM DB
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual IEnumerable<EventLog> GetItems(EventLogFilter filter)
         {
             return ServerProvider.Server.EventLogDB.ReadAllFiltered(filter.Users, filter.Types, Global.LoginUserId);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override IList<NewEventArgs<EventLog>> LoadDB(DateTime fromTimestamp)
         {
             var filter = EventLogFilter.InstanceOf();
@@ -47,7 +44,6 @@ namespace PELDEBEX.Event.LogPanel
             return ls;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual bool DoesPassFilter(string timeStampInput, EventLog task)
         {
             // Any period id not listed here lets every entry through.
@@ -77,7 +73,6 @@ namespace PELDEBEX.Event.LogPanel
             return true;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private int GetWeekValues(DateTime date)
         {
             // Sunday-based week key: day of year minus weekday (Sunday is 0). Example: Wednesday,
@@ -85,7 +80,6 @@ namespace PELDEBEX.Event.LogPanel
             return date.DayOfYear - (int)date.DayOfWeek;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsSameWeek(DateTime taskStamp)
         {
             var now = DateTime.UtcNow;
