@@ -35,12 +35,12 @@ namespace Event.LogPanel.Components
             filter.LoadConfig();
             // Users and types are filtered by the server call; only entries newer than
             // fromTimestamp are kept here, and the time range is checked below.
-            IEnumerable<EventLog> tasks = GetItems(filter).Where(i => i.Timestamp > fromTimestamp);
+            IEnumerable<EventLog> entries = GetItems(filter).Where(i => i.Timestamp > fromTimestamp);
             List<NewEventArgs<EventLog>> list = new List<NewEventArgs<EventLog>>();
-            foreach (EventLog task in tasks)
+            foreach (EventLog entry in entries)
             {
-                if (DoesPassFilter(filter.Timestamp, task))
-                    list.Add(GetArgs(task));
+                if (DoesPassFilter(filter.Timestamp, entry))
+                    list.Add(GetArgs(entry));
             }
             return list;
         }
@@ -48,23 +48,23 @@ namespace Event.LogPanel.Components
         /// The saved range is the displayed text, so it is matched against the current language's
         /// strings. A value equal to none of them, such as the All entry, lets every entry pass.
         /// </summary>
-        protected virtual bool DoesPassFilter(string timeStampInput, EventLog task)
+        protected virtual bool DoesPassFilter(string timeStampInput, EventLog entry)
         {
             if (timeStampInput == LanguageService.GetString("EventLog.Filter.Last3Hours"))
-                if (task.Timestamp < DateTime.UtcNow.AddHours(-3)) return false;
+                if (entry.Timestamp < DateTime.UtcNow.AddHours(-3)) return false;
 
             // Day of year and year are both compared in UTC, because day of year alone would match
             // the same date in other years.
             if (timeStampInput == LanguageService.GetString("EventLog.Filter.Today"))
-                if (task.Timestamp.DayOfYear != DateTime.UtcNow.DayOfYear
-                 || task.Timestamp.Year != DateTime.UtcNow.Year) return false;
+                if (entry.Timestamp.DayOfYear != DateTime.UtcNow.DayOfYear
+                 || entry.Timestamp.Year != DateTime.UtcNow.Year) return false;
 
             if (timeStampInput == LanguageService.GetString("EventLog.Filter.ThisWeek"))
-                if (IsThisWeek(task.Timestamp) == false) return false;
+                if (IsThisWeek(entry.Timestamp) == false) return false;
 
             if (timeStampInput == LanguageService.GetString("EventLog.Filter.ThisMonth"))
-                if (task.Timestamp.Month != DateTime.UtcNow.Month
-                  || task.Timestamp.Year != DateTime.UtcNow.Year) return false;
+                if (entry.Timestamp.Month != DateTime.UtcNow.Month
+                  || entry.Timestamp.Year != DateTime.UtcNow.Year) return false;
 
             return true;
         }

@@ -34,40 +34,40 @@ namespace PELDEBEX.Event.LogPanel
             // at that time is not returned.
             var items = GetItems(filter).Where(i => i.Timestamp > fromTimestamp);
             var ls = new List<NewEventArgs<EventLog>>();
-            foreach (var task in items)
+            foreach (var entry in items)
             {
-                if (DoesPassFilter(filter.Timestamp, task))
+                if (DoesPassFilter(filter.Timestamp, entry))
                 {
-                    ls.Add(GetArgs(task));
+                    ls.Add(GetArgs(entry));
                 }
             }
             return ls;
         }
 
-        protected virtual bool DoesPassFilter(string timeStampInput, EventLog task)
+        protected virtual bool DoesPassFilter(string timeStampInput, EventLog entry)
         {
             // Any period id not listed here lets every entry through.
             if (timeStampInput == "6")
             {
                 // Entries dated exactly three hours back still pass.
-                if (task.Timestamp < DateTime.UtcNow.AddHours(-3))
+                if (entry.Timestamp < DateTime.UtcNow.AddHours(-3))
                 { return false; }
             }
             if (timeStampInput == "7")
             {
                 // Comparing day of year alone would match the same date in another year, so the
                 // year is checked too.
-                if (task.Timestamp.DayOfYear != DateTime.UtcNow.DayOfYear || task.Timestamp.Year != DateTime.UtcNow.Year)
+                if (entry.Timestamp.DayOfYear != DateTime.UtcNow.DayOfYear || entry.Timestamp.Year != DateTime.UtcNow.Year)
                 { return false; }
             }
             if (timeStampInput == "8")
             {
-                if (!IsSameWeek(task.Timestamp))
+                if (!IsSameWeek(entry.Timestamp))
                 { return false; }
             }
             if (timeStampInput == "9")
             {
-                if (task.Timestamp.Month != DateTime.UtcNow.Month || task.Timestamp.Year != DateTime.UtcNow.Year)
+                if (entry.Timestamp.Month != DateTime.UtcNow.Month || entry.Timestamp.Year != DateTime.UtcNow.Year)
                 { return false; }
             }
             return true;
@@ -80,14 +80,14 @@ namespace PELDEBEX.Event.LogPanel
             return date.DayOfYear - (int)date.DayOfWeek;
         }
 
-        private bool IsSameWeek(DateTime taskStamp)
+        private bool IsSameWeek(DateTime timestamp)
         {
             var now = DateTime.UtcNow;
-            var taskWeekValues = GetWeekValues(taskStamp);
+            var entryWeekValues = GetWeekValues(timestamp);
             var nowWeekValues = GetWeekValues(now);
-            if (taskWeekValues == nowWeekValues && taskStamp.Year == now.Year)
+            if (entryWeekValues == nowWeekValues && timestamp.Year == now.Year)
                 return true;
-            else if (taskWeekValues - new DateTime(taskStamp.Year, 12, 31).DayOfYear == nowWeekValues && taskStamp.Year == now.Year - 1)
+            else if (entryWeekValues - new DateTime(timestamp.Year, 12, 31).DayOfYear == nowWeekValues && timestamp.Year == now.Year - 1)
             { return true; }
             else return false;
         }
