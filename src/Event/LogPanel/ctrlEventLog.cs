@@ -120,17 +120,7 @@ namespace Event.LogPanel
             // checked combo displays. It is set before the change handler is attached, so loading
             // the saved choices does not save them again or trigger a reload.
             ShowUsers.EditValue = string.Join(",", userNames.ToArray());
-            ShowUsers.EditValueChanged += delegate
-                                                  {
-                                                      try
-                                                      {
-                                                          OnUsersChanged();
-                                                      }
-                                                      finally
-                                                      {
-
-                                                      }
-                                                  };
+            ShowUsers.EditValueChanged += delegate { OnUsersChanged(); };
             #endregion
 
             #region Types Filter
@@ -167,17 +157,7 @@ namespace Event.LogPanel
                 }
             }
             ShowTypes.EditValue = string.Join(",", itemTypes.ToArray());
-            ShowTypes.EditValueChanged += delegate
-                                                  {
-                                                      try
-                                                      {
-                                                          OnTypesChanged();
-                                                      }
-                                                      finally
-                                                      {
-
-                                                      }
-                                                  };
+            ShowTypes.EditValueChanged += delegate { OnTypesChanged(); };
             #endregion
 
             #region Timestamp Filter
@@ -200,17 +180,7 @@ namespace Event.LogPanel
                     break;
                 }
             }
-            ShowTime.EditValueChanged += delegate
-                                                 {
-                                                     try
-                                                     {
-                                                         OnTimeChanged();
-                                                     }
-                                                     finally
-                                                     {
-
-                                                     }
-                                                 };
+            ShowTime.EditValueChanged += delegate { OnTimeChanged(); };
             #endregion
 
             FilterButton = AddCommandButton("EventLog.Button.Filter", "EventLog.Button.Filter.Hint", -1,

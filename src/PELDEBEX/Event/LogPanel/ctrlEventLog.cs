@@ -533,35 +533,17 @@ namespace PELDEBEX.Event.LogPanel
 
         private void cmdFilteredUsers_Click(object sender, EventArgs e)
         {
-            try
-            {
-                LoadEventLogsOnFilterChange();
-            }
-            finally
-            {
-            }
+            LoadEventLogsOnFilterChange();
         }
 
         private void m_cbeFilter_EditValueChanged(object sender, EventArgs e)
         {
-            try
-            {
-                LoadEventLogsOnTypeChange();
-            }
-            finally
-            {
-            }
+            LoadEventLogsOnTypeChange();
         }
 
         private void m_cbeDate_EditValueChanged(object sender, EventArgs e)
         {
-            try
-            {
-                LoadEventLogsOnCbTimeChange();
-            }
-            finally
-            {
-            }
+            LoadEventLogsOnCbTimeChange();
         }
 
         /// <summary>
