@@ -80,8 +80,7 @@ namespace PELDEBEX.Event.LogPanel
             {
                 foreach (UserItem user in users)
                 {
-                    UserItem tmpUser = user;
-                    if (EventLogFilter.InstanceOf().Users.Any(t => t == tmpUser.Id))
+                    if (EventLogFilter.InstanceOf().Users.Any(t => t == user.Id))
                     {
                         items.Add(user, true);
                         selectedNames.Add(user.ToString());
@@ -106,9 +105,9 @@ namespace PELDEBEX.Event.LogPanel
         {
             // Each filter change saves the config and reloads the list through the matching
             // handler below.
-            UserFilter.EditValueChanged += cmdFilteredUsers_Click;
+            UserFilter.EditValueChanged += m_cbeUser_EditValueChanged;
 
-            TypeFilter.EditValueChanged += new EventHandler(m_cbeFilter_EditValueChanged);
+            TypeFilter.EditValueChanged += new EventHandler(m_cbeType_EditValueChanged);
             DateFilter.EditValueChanged += new EventHandler(m_cbeDate_EditValueChanged);
             // LanguageService is a shared source, so this subscription must be removed in Dispose
             // or the panel stays referenced after it closes.
@@ -125,7 +124,7 @@ namespace PELDEBEX.Event.LogPanel
         }
 
         //Event handler - Start
-        private void LoadEventLogsOnFilterChange()
+        private void LoadEventLogsOnUserChange()
         {
             // The saved selection is written before the reload so the load worker reads the same
             // filter the user just picked.
@@ -216,7 +215,7 @@ namespace PELDEBEX.Event.LogPanel
         {
             // With several rows the message names only the count; with one row it quotes that
             // entry's text, so Selection[0] is read only on this branch.
-            string sEntityName = Selection.Count > 1 ? LanguageService.GetString(LanguageKey.Messagebox_DeleteItem_WithCount_Info, Selection.Count, LanguageService.GetString(LanguageKey.ELog_ItemName_Plural).ToLower())
+            string sMessage = Selection.Count > 1 ? LanguageService.GetString(LanguageKey.Messagebox_DeleteItem_WithCount_Info, Selection.Count, LanguageService.GetString(LanguageKey.ELog_ItemName_Plural).ToLower())
                                                      : LanguageService.GetString(LanguageKey.Messagebox_DeleteItem_Info, LanguageService.GetString(LanguageKey.ELog_ItemName).ToLower(), GetTextMessage(Selection[0].Item));
             string sTitle = Selection.Count > 1 ? LanguageService.GetString(LanguageKey.Messagebox_DeleteItem_Title_Plural)
                                                 : LanguageService.GetString(LanguageKey.Messagebox_DeleteItem_Title_Single);
@@ -224,7 +223,7 @@ namespace PELDEBEX.Event.LogPanel
 
             // Nothing is deleted unless the user confirms. The result tells the caller whether
             // entries were removed.
-            if (PELDEBEXMessageBox.Show(this, sEntityName, sTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (PELDEBEXMessageBox.Show(this, sMessage, sTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 // Entries are deleted one by one on the server, in selection order.
                 foreach (NewEventArgs<EventLog> log in Selection)
@@ -311,20 +310,20 @@ namespace PELDEBEX.Event.LogPanel
                 // A parameter is first looked up as a translatable word. A change-type parameter
                 // is replaced by its entity name instead, and an unknown parameter is inserted as
                 // it stands.
-                string tmp = LanguageService.GetString("Event.Param." + paramsData[i]);
+                string parameter = LanguageService.GetString("Event.Param." + paramsData[i]);
                 if (paramsData[i].StartsWith(EventLog.CHANGE_TYPE_TEXT))
                 {
-                    string type = GetModuleNameOfType(paramsData[i]);
-                    if (!string.IsNullOrEmpty(type))
-                        tmp = type;
+                    string entityName = GetEntityNameOfType(paramsData[i]);
+                    if (!string.IsNullOrEmpty(entityName))
+                        parameter = entityName;
                 }
 
-                if (string.IsNullOrEmpty(tmp))
-                    tmp = paramsData[i];
+                if (string.IsNullOrEmpty(parameter))
+                    parameter = paramsData[i];
 
                 // For two parameters, the placeholders numbered 0 and 1 are replaced in turn; a
                 // placeholder with no parameter stays in the text.
-                info = info.Replace(EventLog.PARAM + i.ToString() + EventLog.PARAM_END, tmp);
+                info = info.Replace(EventLog.PARAM + i.ToString() + EventLog.PARAM_END, parameter);
             }
 
             // The first letter is raised because inserted names are lower case and may start the
@@ -335,7 +334,7 @@ namespace PELDEBEX.Event.LogPanel
         }//Text depending on eventtype. End.
 
         //Get entity name depending on change type. Start.
-        private string GetModuleNameOfType(string changeType)
+        private string GetEntityNameOfType(string changeType)
         {
             // Returns an empty string for any other value, which tells GetTextMessage to keep its
             // previous text.
@@ -531,12 +530,12 @@ namespace PELDEBEX.Event.LogPanel
         private BarEditItem TypeFilter { get { return m_cmbTypeFilter; } set { m_cmbTypeFilter = value; } }
         private BarEditItem DateFilter { get { return m_cmbDateFilter; } set { m_cmbDateFilter = value; } }
 
-        private void cmdFilteredUsers_Click(object sender, EventArgs e)
+        private void m_cbeUser_EditValueChanged(object sender, EventArgs e)
         {
-            LoadEventLogsOnFilterChange();
+            LoadEventLogsOnUserChange();
         }
 
-        private void m_cbeFilter_EditValueChanged(object sender, EventArgs e)
+        private void m_cbeType_EditValueChanged(object sender, EventArgs e)
         {
             LoadEventLogsOnTypeChange();
         }
@@ -552,13 +551,13 @@ namespace PELDEBEX.Event.LogPanel
         /// </summary>
         private class EventLogFilterDate
         {
-            private string numOfDays;
+            private string _id;
             private string _name;
 
             public string Id
             {
-                get { return numOfDays; }
-                private set { numOfDays = value; }
+                get { return _id; }
+                private set { _id = value; }
             }
 
             public string Name
