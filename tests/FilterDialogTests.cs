@@ -47,11 +47,11 @@ namespace Tests
                 {
                     Answer<frmFilter>(dialog =>
                     {
-                        Assert.Equal(new[] { "Ben" }, Checked(dialog, "checkedComboBoxEdit1"));
+                        Assert.Equal(new[] { "Ben" }, Checked(dialog, "lstUser"));
                         Assert.Equal(new[] { "Task" }, Checked(dialog, "lstType"));
                         Assert.Equal("Today", Find<ComboBoxEdit>(dialog, "cmbTimestamp").Text);
 
-                        foreach (var item in Items(dialog, "checkedComboBoxEdit1").Concat(Items(dialog, "lstType")))
+                        foreach (var item in Items(dialog, "lstUser").Concat(Items(dialog, "lstType")))
                             item.CheckState = new[] { "Anna", "Clara", "Contact", "Task" }.Contains(item.ToString()) ? CheckState.Checked : CheckState.Unchecked;
                         Find<ComboBoxEdit>(dialog, "cmbTimestamp").SelectedIndex = 0;
                         Find<SimpleButton>(dialog, "cmdOK").PerformClick();
@@ -76,7 +76,7 @@ namespace Tests
                     var shown = Messages(app.A);
                     Answer<frmFilter>(dialog =>
                     {
-                        foreach (var item in Items(dialog, "checkedComboBoxEdit1"))
+                        foreach (var item in Items(dialog, "lstUser"))
                             item.CheckState = CheckState.Checked;
                         Find<SimpleButton>(dialog, "cmdCancel").PerformClick();
                     });

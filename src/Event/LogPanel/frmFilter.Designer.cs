@@ -44,11 +44,11 @@ namespace Event.LogPanel
             this.lstType = new DevExpress.XtraEditors.CheckedComboBoxEdit();
             this.cmdCancel = new DevExpress.XtraEditors.SimpleButton();
             this.cmdOK = new DevExpress.XtraEditors.SimpleButton();
-            this.label1 = new System.Windows.Forms.Label();
-            this.checkedComboBoxEdit1 = new DevExpress.XtraEditors.CheckedComboBoxEdit();
+            this.lblUser = new System.Windows.Forms.Label();
+            this.lstUser = new DevExpress.XtraEditors.CheckedComboBoxEdit();
             ((System.ComponentModel.ISupportInitialize)(this.cmbTimestamp.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.lstType.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.checkedComboBoxEdit1.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lstUser.Properties)).BeginInit();
             this.SuspendLayout();
             // 
             // lblTimestamp
@@ -108,32 +108,32 @@ namespace Event.LogPanel
             this.cmdOK.Text = "&OK";
             this.cmdOK.Click += new System.EventHandler(this.cmdOK_Click);
             // 
-            // label1
+            // lblUser
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(29, 18);
-            this.label1.Margin = new System.Windows.Forms.Padding(20);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(33, 13);
-            this.label1.TabIndex = 14;
-            this.label1.Text = "User:";
+            this.lblUser.AutoSize = true;
+            this.lblUser.Location = new System.Drawing.Point(29, 18);
+            this.lblUser.Margin = new System.Windows.Forms.Padding(20);
+            this.lblUser.Name = "lblUser";
+            this.lblUser.Size = new System.Drawing.Size(33, 13);
+            this.lblUser.TabIndex = 14;
+            this.lblUser.Text = "User:";
             // 
-            // checkedComboBoxEdit1
+            // lstUser
             // 
-            this.checkedComboBoxEdit1.Location = new System.Drawing.Point(114, 15);
-            this.checkedComboBoxEdit1.Name = "checkedComboBoxEdit1";
-            this.checkedComboBoxEdit1.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+            this.lstUser.Location = new System.Drawing.Point(114, 15);
+            this.lstUser.Name = "lstUser";
+            this.lstUser.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-            this.checkedComboBoxEdit1.Size = new System.Drawing.Size(142, 20);
-            this.checkedComboBoxEdit1.TabIndex = 15;
+            this.lstUser.Size = new System.Drawing.Size(142, 20);
+            this.lstUser.TabIndex = 15;
             // 
             // frmFilter
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(289, 166);
-            this.Controls.Add(this.checkedComboBoxEdit1);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.lstUser);
+            this.Controls.Add(this.lblUser);
             this.Controls.Add(this.cmdOK);
             this.Controls.Add(this.cmdCancel);
             this.Controls.Add(this.lstType);
@@ -149,7 +149,7 @@ namespace Event.LogPanel
             this.Text = "Filter";
             ((System.ComponentModel.ISupportInitialize)(this.cmbTimestamp.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.lstType.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.checkedComboBoxEdit1.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lstUser.Properties)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -161,7 +161,7 @@ namespace Event.LogPanel
         private DevExpress.XtraEditors.CheckedComboBoxEdit lstType;
         private DevExpress.XtraEditors.SimpleButton cmdCancel;
         private DevExpress.XtraEditors.SimpleButton cmdOK;
-        private System.Windows.Forms.Label label1;
-        private DevExpress.XtraEditors.CheckedComboBoxEdit checkedComboBoxEdit1;
+        private System.Windows.Forms.Label lblUser;
+        private DevExpress.XtraEditors.CheckedComboBoxEdit lstUser;
     }
 }

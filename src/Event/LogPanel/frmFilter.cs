@@ -93,9 +93,9 @@ namespace Event.LogPanel
                 // A user is pre-checked only if its Id is in the saved list; with no saved users,
                 // all start unchecked.
                 if (ef.Users.Where(t => t == user.Id).Count() > 0)
-                    checkedComboBoxEdit1.Properties.Items.Add(user, true);
+                    lstUser.Properties.Items.Add(user, true);
                 else
-                    checkedComboBoxEdit1.Properties.Items.Add(user, false);
+                    lstUser.Properties.Items.Add(user, false);
                 
             }
         }
@@ -127,11 +127,11 @@ namespace Event.LogPanel
         private IList<Guid> GetSelectedUsers()
         {
             IList<Guid> users = new List<Guid>();
-            foreach (object i in checkedComboBoxEdit1.Properties.Items.GetCheckedValues())
+            foreach (object value in lstUser.Properties.Items.GetCheckedValues())
             {
-                UserItem u = i as UserItem;
-                if (u != null)
-                    users.Add(u.Id);
+                UserItem user = value as UserItem;
+                if (user != null)
+                    users.Add(user.Id);
             }
             return users;
         }
