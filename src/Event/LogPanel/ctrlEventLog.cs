@@ -392,15 +392,15 @@ namespace Event.LogPanel
             return message;
         }
 
-        private string GetEntityName(string p)
+        private string GetEntityName(string changeType)
         {
-            if(p == "Entity." + EntityType.Contact)
+            if(changeType == "Entity." + EntityType.Contact)
                 return EntityName.BusinessEntityContactNameSingle.ToLower();
-            else if (p == "Entity." + EntityType.Company)
+            else if (changeType == "Entity." + EntityType.Company)
                 return EntityName.BusinessEntityCompanyNameSingle.ToLower();
-            else if (p == "Entity." + EntityType.Project)
+            else if (changeType == "Entity." + EntityType.Project)
                 return EntityName.BusinessEntityProjectNameSingle.ToLower();
-            else if (p == "Entity." + EntityType.Category)
+            else if (changeType == "Entity." + EntityType.Category)
                 return EntityName.BusinessEntityCategoryNameSingle.ToLower();
                 
             return string.Empty;
